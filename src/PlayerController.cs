@@ -661,6 +661,19 @@ public class PlayerController : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Animation event of the Hit clip: a weapon with a projectile shoots it, any other strikes the
+	/// animal in front and gathers.
+	/// </summary>
+	public void HitEvent()
+	{
+		if (!GetCurrentWeaponObject().SpawnProjectile())
+		{
+			WeaponDamageRayHit();
+			GetResource();
+		}
+	}
+
 	public void WeaponDamageRayHit()
 	{
 		// Only the first collider in the 0.5 radius sphere at action distance takes damage.
