@@ -70,8 +70,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				GameObject g = Host.objects.Find(o => o.tag == "MainCamera" && o.activeInHierarchy && o.GetComponent<Camera>() != null);
-				return g == null ? null : g.GetComponent<Camera>();
+				return System.Array.Find(FindObjectsOfType<Camera>(), c => c.tag == "MainCamera");
 			}
 		}
 	}

@@ -107,7 +107,8 @@ namespace UnityEngine
 		static float Degrees(double radians)
 		{
 			double d = radians * 180.0 / Math.PI % 360.0;
-			return (float)(d < 0.0 ? d + 360.0 : d);
+			float f = (float)(d < 0.0 ? d + 360.0 : d + 0.0);
+			return f >= 360f ? 0f : f;
 		}
 
 		/// <summary>

@@ -30,6 +30,19 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 		internal Object Copy() { return (Object)MemberwiseClone(); }
 
+		/// <summary>
+		/// The components of type T on active objects.
+		/// </summary>
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			List<T> found = new List<T>();
+			foreach (GameObject g in Host.objects)
+				if (g.activeInHierarchy)
+					foreach (Component c in g.components)
+						if (c is T t) found.Add(t);
+			return found.ToArray();
+		}
+
 		public static GameObject Instantiate(GameObject original)
 		{
 			return Instantiate(original, original.transform.position, original.transform.rotation);
@@ -201,11 +214,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			List<MonoBehaviour> live = new List<MonoBehaviour>();
-			foreach (GameObject g in objects)
-				if (g.activeInHierarchy)
-					foreach (Component c in g.components)
-						if (c is MonoBehaviour b) live.Add(b);
+			MonoBehaviour[] live = Object.FindObjectsOfType<MonoBehaviour>();
 			foreach (MonoBehaviour b in live)
 				if (!b.awoken && Running(b)) Wake(b);
 			foreach (MonoBehaviour b in live)

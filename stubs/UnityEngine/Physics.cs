@@ -65,10 +65,7 @@ namespace UnityEngine
 	{
 		static IEnumerable<BoxCollider> Boxes()
 		{
-			foreach (GameObject g in Host.objects)
-				if (g.activeInHierarchy)
-					foreach (Component c in g.components)
-						if (c is BoxCollider b && b.enabled) yield return b;
+			return System.Array.FindAll(Object.FindObjectsOfType<BoxCollider>(), b => b.enabled);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
