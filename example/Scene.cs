@@ -129,6 +129,8 @@ public static class Scene
 		rm.btnWeapons = Button("Weapons", craft.transform, null).GetComponent<Image>();
 		rm.btnPotions = Button("Potions", craft.transform, null).GetComponent<Image>();
 		rm.btnHouse = Button("House", craft.transform, null).GetComponent<Image>();
+		// The window opens on Tools, so only that category starts opaque.
+		rm.btnWeapons.color = rm.btnPotions.color = rm.btnHouse.color = new Color(1f, 1f, 1f, 0f);
 		gm.panelSlots = Make("Slots", craft.transform, 0f, 0f, 0f);
 		rm.slots = Slots("Slot", 6, gm.panelSlots.transform);
 		rm.emptyCell = Art("EmptyCell");
