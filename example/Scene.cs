@@ -359,8 +359,9 @@ public static class Scene
 		g.tag = "Res";
 		g.AddComponent<MeshFilter>().mesh = new Mesh { name = name };
 		g.AddComponent<MeshRenderer>();
-		float height = prefab != null ? 5f : 2.4f;
-		Box(g, new Vector3(0f, height / 2f, 0f), new Vector3(prefab != null ? 0.8f : 1.2f, height, prefab != null ? 0.8f : 1.2f));
+		bool tree = prefab != null;
+		float height = tree ? 5f : 2.4f, width = tree ? 0.8f : 1.2f;
+		Box(g, new Vector3(0f, height / 2f, 0f), new Vector3(width, height, width));
 		Res res = g.AddComponent<Res>();
 		res.resType = resType;
 		res.useCountMax = uses;

@@ -77,16 +77,18 @@ public class InventoryController : MonoBehaviour
 		{
 			Image icon = slots[i].transform.FindChild("Image").GetComponent<Image>();
 			Text text = slots[i].transform.FindChild("Text").GetComponent<Text>();
-			slots[i].GetComponent<Button>().onClick.RemoveAllListeners();
+			Button button = slots[i].GetComponent<Button>();
+			button.onClick.RemoveAllListeners();
 			if (i < playerItems.Count)
 			{
 				ResType resType = playerItems[i].resType;
+				string itemName = ResourceManager.Instance.GetResourceName(resType);
 				int index = i;
 				icon.enabled = true;
 				icon.sprite = ResourceManager.Instance.GetResourceIcon(resType);
-				text.text = ResourceManager.Instance.GetResourceName(resType) + " x" + playerItems[i].amount.ToString();
-				slots[i].GetComponent<Button>().onClick.AddListener(() => {
-					itemInfoPanel.ShowItemInfo(icon.sprite, ResourceManager.Instance.GetResourceName(resType), ResourceManager.Instance.GetResourceInfo(resType), playerItems[index].amount, index);
+				text.text = itemName + " x" + playerItems[i].amount.ToString();
+				button.onClick.AddListener(() => {
+					itemInfoPanel.ShowItemInfo(icon.sprite, itemName, ResourceManager.Instance.GetResourceInfo(resType), playerItems[index].amount, index);
 				});
 			}
 			else
