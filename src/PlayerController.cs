@@ -373,8 +373,7 @@ public class PlayerController : MonoBehaviour
 		txtStat_xp.text = player.xp.ToString();
 		txtStat_gold.text = player.gold.ToString();
 
-		// Modulo 24 makes this wrap, so 30 survived hours shows as 6.
-		txtStat_survived.text = ((int)player.statTimerH % 24).ToString() + " HOURS";
+		txtStat_survived.text = ((int)player.statTimerH).ToString() + " HOURS";
 		txtStat_animalskilled.text = player.statKilled.ToString();
 		txtStat_crafteditems.text = player.statCraftedItems.ToString();
 		txtStat_walked.text = ((int)player.statWalked).ToString() + " M";

@@ -482,6 +482,7 @@ public class ResourceManager : MonoBehaviour {
 
 
 		InventoryController.Instance.AddItem (rec.result);
+		GameManager.Instance.playerController.player.statCraftedItems++;
 
 
 

@@ -61,6 +61,7 @@ public class JobTests : SceneTest
 		Assert.False(Host.Find("CraftProgress").activeSelf);
 		Assert.Equal(1, Amount(ResType.AXE_00));
 		Assert.Equal(0, Amount(ResType.TIMBER_30) + Amount(ResType.STONE_26));
+		Assert.Equal(1, Profile.statCraftedItems);
 		Assert.True(Host.Find("Slots").activeSelf);
 	}
 
@@ -259,7 +260,9 @@ public class JobTests : SceneTest
 		Run("click LevelUpClose", "wait 5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1f, Host.Find("GoldPanel").transform.localScale.x);
+		Profile.statTimerH = 30f;
 		Run("click StatsButton");
+		Assert.Equal("30 HOURS", Get<Text>("StatHours").text);
 		Assert.Equal(new[] { "100%", "2", "1200", "1200" }, new[] { "StatHP", "StatLevel", "StatGold" }.Select(n => Get<Text>(n).text).Append(Player.player.gold.ToString()));
 	}
 
