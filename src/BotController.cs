@@ -70,7 +70,7 @@ public class BotController : MonoBehaviour
 				// A value of 0.8 or more spawns nothing, but the ground hit has already ended the
 				// tries.
 				float r = UnityEngine.Random.Range(0f, 1f);
-				if(r<0.2f)
+				if(r<0.1f)
 				{
 					if(position.y>-0.5f)
 						PutBot(BotType.BOAR,position,rotation);
@@ -158,7 +158,7 @@ public class BotController : MonoBehaviour
 	{
 		// Called from Bot.Death when an animal dies.
 		Debug.LogWarning(bot);
-		int id = 0;
+		int id = -1;
         for(int i = 0;i<bots.Count;i++)
         {
             if(bot == bots[i])
@@ -168,7 +168,11 @@ public class BotController : MonoBehaviour
 			}
         }
 		DeleteBot(bot);
-        bots.RemoveAt(id);
-		botNum--;
+		// A bot the far check already removed is not counted again.
+		if(id != -1)
+		{
+			bots.RemoveAt(id);
+			botNum--;
+		}
 	}
 }

@@ -251,6 +251,8 @@ public class PlayerController : MonoBehaviour
 	/// </summary>
 	public void SetBuildMode(ResourceItem resItem)
 	{
+		// A placement already under way is dropped, with its ghost.
+		if (build_tmp != null) CancelBuild();
 		build_resItem = resItem;
 		// A null field keeps the prefab of the previous build item rather than clearing it.
 		if (resItem.prefabBuildMode != null) build_prefab = resItem.prefabBuildMode;
@@ -320,6 +322,7 @@ public class PlayerController : MonoBehaviour
 					{
 						indexItem = InventoryController.Instance.playerItems.IndexOf(item);
 					}
+					break;
 				}
 			}
 			if (indexItem != -1)

@@ -214,15 +214,15 @@ public class ResourceManager : MonoBehaviour {
 				slots [i].transform.FindChild ("Image").GetComponent<Image> ().color = new Color(1f,1f,1f,0.5f);
 				slots [i].transform.FindChild ("Image").GetComponent<Image> ().sprite = emptyCell;
 				slots [i].transform.FindChild ("Text").GetComponent<Text> ().text = string.Empty;
+				slots [i].GetComponent<Button> ().onClick.RemoveAllListeners ();
 			}
 		}
 	}
 
 
 	/// <summary>
-	/// Each recipe entry counts once for every inventory stack of its type holding at least
-	/// itemNum. The result is true when those matches equal the entry count. A recipe with no items
-	/// gives true.
+	/// Each recipe entry counts once when an inventory stack of its type holds at least itemNum.
+	/// The result is true when every entry counts. A recipe with no items gives true.
 	/// </summary>
 	private bool CanCraft(Recipe recipe)
 	{
@@ -235,6 +235,7 @@ public class ResourceManager : MonoBehaviour {
 				if (ritem.itemType == item.resType && ritem.itemNum <= item.amount)
 				{
 					itemsNeed--;
+					break;
 				}
 			}
 		}
@@ -471,10 +472,11 @@ public class ResourceManager : MonoBehaviour {
 		{
 			foreach(Item item in InventoryController.Instance.playerItems)
 			{
-				// Every stack of the ingredient type is reduced by itemNum.
-				if(ritem.itemType == item.resType)
+				// The first stack holding itemNum or more pays, as CanCraft checks.
+				if(ritem.itemType == item.resType && ritem.itemNum <= item.amount)
 				{
 					item.amount -= ritem.itemNum;
+					break;
 				}
 			}
 			GMHZ_Show.Instance.ShowNow();

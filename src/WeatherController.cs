@@ -76,18 +76,22 @@ public class WeatherController : MonoBehaviour {
 	private void SetSun()
 	{
 		// The second half of the cycle is night, with fixed ambient 0.3. Fog start becomes (0.3 -
-		// 0.5) * 50 = -10.
+		// 0.5) * 50 = -10. Underwater, fog is left as it is.
 		if (timeDay > 0.5f) 
 		{
 			ambientIntensity = 0.3f;
-			RenderSettings.fogStartDistance = (ambientIntensity - 0.5f) * 50f;
-			RenderSettings.fogEndDistance = 100f;
+			if (isMenuScene || GameManager.Instance.playerController.player.isUnderWater == false)
+			{
+				RenderSettings.fogStartDistance = (ambientIntensity - 0.5f) * 50f;
+				RenderSettings.fogEndDistance = 100f;
+			}
 
 		
 		
 			// The isDay flag makes the crossfade start once per transition, not on every call.
 			if (isDay) 
 			{
+				StopCoroutine ("SetDay");
 				StartCoroutine ("SetNight");
 				isDay = false;
 				sun.shadows = LightShadows.None;
@@ -98,6 +102,7 @@ public class WeatherController : MonoBehaviour {
 			
 			if (!isDay) 
 			{
+				StopCoroutine ("SetNight");
 				StartCoroutine ("SetDay");
 				isDay = true;
 				sun.shadows = LightShadows.Hard;

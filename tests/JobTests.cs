@@ -63,6 +63,8 @@ public class JobTests : SceneTest
 		Assert.Equal(0, Amount(ResType.TIMBER_30) + Amount(ResType.STONE_26));
 		Assert.Equal(1, Profile.statCraftedItems);
 		Assert.True(Host.Find("Slots").activeSelf);
+		Run("click Potions", "click Slot2");
+		Assert.True(Host.Find("Slots").activeSelf);
 	}
 
 	[Fact]
@@ -89,6 +91,8 @@ public class JobTests : SceneTest
 		Assert.False(Child<Image>("Inv1", "Image").enabled);
 		Run("click Inv0", "click Use", "wait 2");
 		Assert.NotNull(Host.Find("WallGhost(Clone)"));
+		Run("click InventoryOpen", "click Inv0", "click Use", "wait 2", "press Fire1", "wait 2");
+		Assert.Null(Host.Find("WallGhost(Clone)"));
 	}
 
 	[Fact]
@@ -189,6 +193,10 @@ public class JobTests : SceneTest
 		Run("wait 120");
 		Assert.All(bots.bots, b => Assert.InRange((b.transform.position - Player.transform.position).sqrMagnitude, 0f, 900f));
 		Assert.True(land == null);
+		bots.MAX_BOT = 100;
+		for (int i = 0; i < 1000 && !bots.bots.Any(b => b.name == "CATPrefab(Clone)"); i++)
+			Run("wait 5");
+		Assert.Contains(bots.bots, b => b.name == "CATPrefab(Clone)");
 	}
 
 	[Fact]

@@ -164,15 +164,28 @@ namespace UnityEngine
 
 		public void StartCoroutine(IEnumerator routine)
 		{
-			Host.Routine r = new Host.Routine { owner = this, it = routine };
-			Host.routines.Add(r);
-			Host.Step(r);
+			BeginCoroutine(routine, null);
 		}
 
 		public void StartCoroutine(string methodName, object value = null)
 		{
 			MethodInfo m = Host.Method(this, methodName);
-			StartCoroutine((IEnumerator)m.Invoke(this, Host.Args(m, value)));
+			BeginCoroutine((IEnumerator)m.Invoke(this, Host.Args(m, value)), methodName);
+		}
+
+		void BeginCoroutine(IEnumerator routine, string methodName)
+		{
+			Host.Routine r = new Host.Routine { owner = this, it = routine, name = methodName };
+			Host.routines.Add(r);
+			Host.Step(r);
+		}
+
+		/// <summary>
+		/// Stops this behaviour's coroutines started by that name.
+		/// </summary>
+		public void StopCoroutine(string methodName)
+		{
+			Host.routines.RemoveAll(r => r.owner == this && r.name == methodName);
 		}
 
 		public void Invoke(string methodName, float time)
@@ -198,7 +211,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Host
 	{
-		internal class Routine { public MonoBehaviour owner; public IEnumerator it; public int frame; public float time; }
+		internal class Routine { public MonoBehaviour owner; public IEnumerator it; public string name; public int frame; public float time; }
 		internal class Timed { public Object target; public string method; public float time; }
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Routine> routines = new List<Routine>();
