@@ -123,7 +123,7 @@ public class Bot : MonoBehaviour {
 	bool CanChangeState()
 	{
 		// With delay 3 and mobility 0.5, a new decision comes about every 6 seconds on average.
-		return (timer > delay) ? true : false;
+		return timer > delay;
 	}
 
 	void ChangeState()
@@ -240,12 +240,12 @@ public class Bot : MonoBehaviour {
 
 	bool PlayerIsNear(float radius)
 	{
-		return (Vector3.Distance (transform.position, GameManager.Instance.playerController.transform.position) < radius) ? true : false;
+		return Vector3.Distance (transform.position, GameManager.Instance.playerController.transform.position) < radius;
 	}
 
 	bool CanAttackPlayer()
 	{
-		return (Vector3.Distance (transform.position, GameManager.Instance.playerController.transform.position) < attackRadius) ? true : false;
+		return Vector3.Distance (transform.position, GameManager.Instance.playerController.transform.position) < attackRadius;
 	}
 
 	void DeleteBot()

@@ -118,7 +118,7 @@ public class BotController : MonoBehaviour
 		{
 			if(botPrefab.botType==botType)
 			{
-				GameObject bot = (GameObject)Instantiate(botPrefab.botGameObject,position,rotation);
+				GameObject bot = Instantiate(botPrefab.botGameObject,position,rotation);
 				botNum++;
 				bots.Add(bot);
 				break;

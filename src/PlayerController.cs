@@ -618,7 +618,7 @@ public class PlayerController : MonoBehaviour
 		Res res = ResourceManager.Instance.GetResFromRay(actionDistance);
 		if (res != null)
 		{
-			GameManager.Instance.SetObjectInfoGUI(ResourceManager.Instance.GetResourceName(res.resType), (float)res.useCountToDestroy / (float)res.useCountMax);
+			GameManager.Instance.SetObjectInfoGUI(ResourceManager.Instance.GetResourceName(res.resType), (float)res.useCountToDestroy / res.useCountMax);
 		}
 		else
 		GameManager.Instance.HideObjectInfoGUI();

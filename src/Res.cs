@@ -63,7 +63,7 @@ public class Res : MonoBehaviour
 
 			Collider c = GetComponent<Collider>();
 			if (c != null) c.enabled = false;
-			GameObject go = Instantiate(prefab, transform.position, transform.rotation) as GameObject;
+			GameObject go = Instantiate(prefab, transform.position, transform.rotation);
 			// The replacement takes this object's mesh, so both need a MeshFilter.
 			go.GetComponent<MeshFilter>().mesh = GetComponent<MeshFilter>().mesh;
 			Destroy(gameObject);

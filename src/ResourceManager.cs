@@ -282,8 +282,7 @@ public class ResourceManager : MonoBehaviour {
 				btn_r2_craft.GetComponent<Button>().onClick.AddListener (() => {
 					// Only the index is kept. The recipe is looked up again from
 					// currentRecipiesMenu when crafting finishes.
-					int recipeId=id;
-					ShowCraftProgress(recipeId);
+					ShowCraftProgress(id);
 				});
 
 				btn_r2_craft.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
@@ -341,8 +340,7 @@ public class ResourceManager : MonoBehaviour {
 			if (isCanCraft) 
 			{
 				btn_r3_craft.GetComponent<Button>().onClick.AddListener (() => {
-					int recipeId=id;
-					ShowCraftProgress(recipeId);
+					ShowCraftProgress(id);
 				});
 
 				btn_r3_craft.GetComponent<Image> ().color = new Color (1f, 1f, 1f, 1f);
@@ -596,8 +594,7 @@ public class ResourceManager : MonoBehaviour {
 							// can't harvest it again.
 							res.enabled = false;
 
-							Item item = new Item (res.resType, res.Amount);
-							retItem = item;
+							retItem = new Item (res.resType, res.Amount);
 
 							if (res.resType == ResType.TIMBER_30) 
 							{
