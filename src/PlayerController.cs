@@ -569,10 +569,10 @@ public class PlayerController : MonoBehaviour
 			StartCoroutine("Run");
 			// A sprint spends half the energy and passes that half as run force, so 0.8 energy
 			// gives 0.4 force and leaves 0.4.
-			float funForce = player.energy / 2f;
+			float runForce = player.energy / 2f;
 			player.energy -= player.energy / 2f;
 			if (player.energy < 0f) player.energy = 0f;
-			this.gameObject.SendMessage("SetRun", funForce);
+			this.gameObject.SendMessage("SetRun", runForce);
 		}
 		UpdateGUI();
 	}
