@@ -11,7 +11,7 @@ using Weapon = PlayerController.Weapon;
 public class JobTests : SceneTest
 {
 	[Fact]
-	public void J1_AxeWearsDownAndFellsTheTree()
+	public void AxeWearsDownAndFellsTheTree()
 	{
 		Run("key Alpha2", "wait 1", "press Fire1", "wait 20");
 		Assert.Equal("Wood", Get<Text>("ObjectName").text);
@@ -26,7 +26,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J1_PickMinesTheStoneWhichComesBackAfter300Seconds()
+	public void PickMinesTheStoneWhichComesBackAfter300Seconds()
 	{
 		Turn(1);
 		Run("key Alpha5", "wait 1", "press Fire1", "wait 10", "press Fire1", "wait 10");
@@ -39,7 +39,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J2_CraftWindowCraftsAnAxe()
+	public void CraftWindowCraftsAnAxe()
 	{
 		Give(ResType.TIMBER_30, 2);
 		Give(ResType.STONE_26, 1);
@@ -68,7 +68,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J3_InventoryEatsEquipsRemovesAndBuilds()
+	public void InventoryEatsEquipsRemovesAndBuilds()
 	{
 		Give(ResType.FISH_09, 2);
 		Give(ResType.AXE_00, 1);
@@ -96,7 +96,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J4_WallIsPlacedInTheAirAndFloorOnlyOnTheGround()
+	public void WallIsPlacedInTheAirAndFloorOnlyOnTheGround()
 	{
 		Give(ResType.WALL_31, 1);
 		Give(ResType.FLOOR_12, 1);
@@ -121,7 +121,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J5_KeysPickEachWeapon()
+	public void KeysPickEachWeapon()
 	{
 		Weapon[] byKey = { Weapon.ARM, Weapon.AXE, Weapon.BOW, Weapon.KNIFE, Weapon.PICK, Weapon.SWORD, Weapon.FISHPOLE };
 		for (int key = 7; key >= 1; key--)
@@ -138,7 +138,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J5_SwordTapDamagesTheAnimalInFrontOncePerDelay()
+	public void SwordTapDamagesTheAnimalInFrontOncePerDelay()
 	{
 		Turn(2);
 		Bot boar = Animal(BotType.BOAR, 0f, -22.5f);
@@ -151,7 +151,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J6_ArrowFliesDropsSticksAndIsRemoved()
+	public void ArrowFliesDropsSticksAndIsRemoved()
 	{
 		Turn(2);
 		Run("key Alpha3", "wait 1", "press Fire1", "wait 2");
@@ -165,7 +165,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J6_ArrowSticksInAnAnimalAndHurtsIt()
+	public void ArrowSticksInAnAnimalAndHurtsIt()
 	{
 		Turn(2);
 		Bot boar = Animal(BotType.BOAR, 0f, -24f);
@@ -176,7 +176,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J7_AnimalsSpawnNearTheWanderAndGoWhenFar()
+	public void AnimalsSpawnNearTheWanderAndGoWhenFar()
 	{
 		BotController bots = GameManager.Instance.botController;
 		Bot land = null;
@@ -200,7 +200,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J7_KillGivesGoldItemsAndRemovesTheAnimal()
+	public void KillGivesGoldItemsAndRemovesTheAnimal()
 	{
 		Turn(2);
 		Bot boar = Animal(BotType.BOAR, 0f, -22.5f);
@@ -217,7 +217,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J7_LionChasesAndAttacksThePlayer()
+	public void LionChasesAndAttacksThePlayer()
 	{
 		GameManager.Instance.botController.MAX_BOT = 0;
 		Bot lion = Animal(BotType.LION, 0f, -27f);
@@ -227,7 +227,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J8_EnergyFoodAndHunger()
+	public void EnergyFoodAndHunger()
 	{
 		Profile.energy = 0.5f;
 		Run("wait 20");
@@ -241,7 +241,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J8_DamageBlinksBeatsAndKills()
+	public void DamageBlinksBeatsAndKills()
 	{
 		Player.Damage(0.6f);
 		Assert.True(Host.Find("HitScreen").activeSelf);
@@ -256,7 +256,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J8_GoldLevelUpAndStats()
+	public void GoldLevelUpAndStats()
 	{
 		Player.AddGold(1200);
 		Assert.Equal("1,200", Get<Text>("Gold").text);
@@ -275,7 +275,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J9_ShiftRunsAndJumpPassesItsForce()
+	public void ShiftRunsAndJumpPassesItsForce()
 	{
 		RigidbodyFirstPersonController body = Player.GetComponent<RigidbodyFirstPersonController>();
 		Profile.energy = 0.8f;
@@ -294,7 +294,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J10_FishingNeedsWater()
+	public void FishingNeedsWater()
 	{
 		Run("key Alpha7", "wait 1", "press Fire1", "wait 2");
 		Assert.Equal("no water...", Get<Text>("Message").text);
@@ -305,7 +305,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J11_UnderWaterAndBack()
+	public void UnderWaterAndBack()
 	{
 		RigidbodyFirstPersonController body = Player.GetComponent<RigidbodyFirstPersonController>();
 		Run("axis Vertical 1", "wait 30");
@@ -321,7 +321,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J12_NightFallsAndSleepSkipsTwelveHours()
+	public void NightFallsAndSleepSkipsTwelveHours()
 	{
 		WeatherController weather = Get<WeatherController>("Weather");
 		Run("wait 600");
@@ -340,7 +340,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J13_WindFadesOnAtRandom()
+	public void WindFadesOnAtRandom()
 	{
 		AudioSource wind = Get<AudioSource>("Wind");
 		for (int i = 0; i < 100 && !wind.enabled; i++) Run("wait 20");
@@ -350,7 +350,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J14_MouseLookMapCameraAndFocus()
+	public void MouseLookMapCameraAndFocus()
 	{
 		Run("wait 2");
 		Assert.Equal(new Vector3(0f, 2.6f, -18.4f).ToString(), Host.Find("DOFTarget").transform.position.ToString());
@@ -362,7 +362,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void J15_MessageShowsThenClears()
+	public void MessageShowsThenClears()
 	{
 		Player.AddGold(100);
 		Assert.Equal("+100 GOLD", Get<Text>("Message").text);
